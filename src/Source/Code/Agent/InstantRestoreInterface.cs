@@ -71,7 +71,7 @@ namespace Torritix.Asimov.InstantRestore
                 else
                 {
                     _Logger.Info("InstantRestorePoint current status : " + currentStatus + ", will wait for 10 sec to recheck");
-                    System.Threading.Thread.Sleep(WAIT_DELAY);
+                    Thread.Sleep(WAIT_DELAY);
                 }
             }
             return false;            
