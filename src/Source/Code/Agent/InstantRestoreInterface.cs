@@ -44,8 +44,7 @@ namespace Torritix.Asimov.InstantRestore
         /// </summary>
         public void GetLastSnapShotResult(out string creationStatus)
         {
-            SnapshotCreationResult result = _ServiceOsSvc.GetLastSnapshotCreationResult();
-            creationStatus = result.ToString();
+            creationStatus = _ServiceOsSvc.GetLastSnapshotCreationResult().ToString();
             _Logger.Info("Creation Status: " + creationStatus);
         }
 
