@@ -1,5 +1,4 @@
 using System;
-using Torritix.Asimov.InstantRestore;
 
 namespace Torritix.Asimov.InstantRestore.Example
 {

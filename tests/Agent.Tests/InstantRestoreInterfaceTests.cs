@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
-using Torritix.Asimov.InstantRestore;
 using Xunit;
 
 namespace Torritix.Asimov.InstantRestore.Tests
